@@ -69,7 +69,7 @@ namespace SuperTransformation {
                                                          "B>                                    B<",
                                                          "B>                                    B<",
                                                          "B>                                    B<",
-                                                         "B>    P>                               B<",
+                                                         "B>    P>                              B<",
                                                          "B>B#B#B#B#B#B#B#B#B#B#B#B#B#B#B#B#B#B#B<"};
 
             tempDrawBlockDescription = new string[]{"B#B#B#B#B#B#B#B#B#B#B#B#B#B#B#B#B#B#B#B#",
