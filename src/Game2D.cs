@@ -399,11 +399,13 @@ namespace SuperTransformation
                 if (!Mute)
                     Music.PlayFromBeginning();
             }
-            else if (!MegaGrid.Intersects(Player.CurrentRectangle, MegaGrid.MegaGridBounds))
+            // Leaving the screen is leaving the level: level 9 starts the figure, and has its exit,
+            // in the border cells outside MegaGridBounds.
+            else if (!MegaGrid.Intersects(Player.CurrentRectangle, ScreenRectangle))
             {
                 StartLevel(CurrentLevel);
             }
-            else if (Worm != null && MegaGrid.WormResetable && !MegaGrid.Intersects(Worm.CurrentRectangle, MegaGrid.MegaGridBounds))
+            else if (Worm != null && MegaGrid.WormResetable && !MegaGrid.Intersects(Worm.CurrentRectangle, ScreenRectangle))
             {
                 ResetWorm();
             }

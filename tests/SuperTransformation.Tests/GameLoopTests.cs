@@ -85,7 +85,7 @@ namespace SuperTransformation.Tests
         }
 
         [Fact]
-        public void FallingThroughLevelSixsFloorGapStartsLevelSixAgain()
+        public void FallingOffTheScreenThroughLevelSixsFloorGapStartsLevelSixAgain()
         {
             PluginHost Host = Harness.Start();
             Game2D Game = Host.Game();
@@ -97,6 +97,33 @@ namespace SuperTransformation.Tests
             Assert.True(Faller.Y > 400);
             Assert.Equal(6, Game.CurrentLevel);
             Assert.Equal(70, Game.Player.X, 0);
+
+            // Level 9's start cell lies in the border, inside the screen.
+            Game.StartLevel(9);
+            Player Walker = Game.Player;
+            Host.Frames(10);
+            Assert.Same(Walker, Game.Player);
+        }
+
+        [Fact]
+        public void AWormOffTheScreenIsPutBackOnlyOnAResetableLevel()
+        {
+            PluginHost Host = Harness.Start();
+            Game2D Game = Host.Game();
+            Game.StartLevel(14);
+            Player Lost = Game.Worm;
+            Lost.X = 700;
+            Host.Frames(2);
+
+            Assert.NotSame(Lost, Game.Worm);
+            Assert.InRange(Game.Worm.X, 260, 264);
+            Assert.Equal(new[] { Game.Worm }, Game.Player.PlayerChildren);
+
+            Game.StartLevel(4);
+            Lost = Game.Worm;
+            Lost.X = 700;
+            Host.Frames(2);
+            Assert.Same(Lost, Game.Worm);
         }
 
         [Fact]
