@@ -45,6 +45,14 @@ namespace SuperTransformation.Tests
         }
 
         [Fact]
+        public void LevelOnesStartRowHasItsRightWall()
+        {
+            MegaGridLoader Loader = new MegaGridLoader();
+            Assert.Equal(15, Loader.ListOfMegaGrids.Count);
+            Assert.Equal(Block.CollisionTypes.Solid, Loader.GetMegaGrid(1).Grid[10, 19].CollisionType);
+        }
+
+        [Fact]
         public void OnlyAnExitDoorCoveredAlmostWholeIsEntered()
         {
             MegaGrid g = Grid(new[] { "@0P>" }, new[] { "@0P>" });
