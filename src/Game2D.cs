@@ -240,11 +240,12 @@ namespace SuperTransformation
             }
         }
 
+        /// <summary>
+        /// Marks a tile that is already in its in-play list as dropped there, with the drop sound.
+        /// A grabbed tile is held in that list while it is dragged.
+        /// </summary>
         private static void PutInPlay(Transformation t)
         {
-            List<Transformation> InPlay = TransformationsInPlay[(int)t.TransformationType];
-            if (!InPlay.Contains(t))
-                InPlay.Add(t);
             t.CurrentStatus = Transformation.Status.IN_PLAY;
             if (!Mute)
                 Transformation.DROP_TRANSFORMATION_SOUND.Play();
@@ -268,6 +269,7 @@ namespace SuperTransformation
             Transformation t = Stack[Stack.Count - 1];
             Stack.RemoveAt(Stack.Count - 1);
             CenterOn(t, Gesture.CenterX, Gesture.CenterY);
+            TransformationsInPlay[(int)Type].Add(t);
             PutInPlay(t);
         }
 
