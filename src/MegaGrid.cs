@@ -575,8 +575,8 @@ namespace SuperTransformation
             ArrayB = new Color[size];
             Rectangle OffsettedA = overlap; OffsettedA.Offset(-RectA.X, -RectA.Y);
             Rectangle OffsettedB = overlap; OffsettedB.Offset(-RectB.X, -RectB.Y);
-            TextureA.GetData(1, OffsettedA, ArrayA, 0, size);
-            TextureB.GetData(1, OffsettedB, ArrayB, 0, size);
+            TextureA.GetData(0, OffsettedA, ArrayA, 0, size);
+            TextureB.GetData(0, OffsettedB, ArrayB, 0, size);
             for (int index = 0; index < size; index++)
             {
                 if (ArrayA[index].A > 0 && ArrayB[index].A > 0) return true;

@@ -55,10 +55,12 @@ namespace SilverArcade.SilverSprite.Graphics
 
         /// <summary>
         /// Copies the pixels of rect (the whole texture when null), row by row, into data from
-        /// startIndex on, at most elementCount of them. There are no mipmaps: level is not read.
+        /// startIndex on, at most elementCount of them. There are no mipmaps: level 0 is the only one.
         /// </summary>
         public void GetData(int level, Rectangle? rect, Color[] data, int startIndex, int elementCount)
         {
+            if (level != 0)
+                throw new System.ArgumentOutOfRangeException(nameof(level), "The texture has no mipmaps");
             Rectangle Area = rect ?? new Rectangle(0, 0, Width, Height);
             int Count = 0;
             for (int y = Area.Top; y < Area.Bottom; y++)

@@ -1,6 +1,7 @@
 using System;
 using Host;
 using SilverArcade.SilverSprite;
+using SilverArcade.SilverSprite.Graphics;
 using Xunit;
 
 namespace SuperTransformation.Tests
@@ -76,6 +77,9 @@ namespace SuperTransformation.Tests
             Assert.True(g.DetectCollision(new Rectangle(66, 0, 20, 20), new Rectangle(64, 0, 20, 20), Direction.Left, null));
             Assert.False(g.Intersects(new Rectangle(0, 0, 10, 10), new Rectangle(10, 0, 10, 10)));
             Assert.True(g.Intersects(new Rectangle(9, 9, 10, 10), new Rectangle(0, 0, 10, 10)));
+
+            Texture2D Square = Texture2D.FromFile("Square", System.IO.Path.Combine(AppContext.BaseDirectory, "Content", "Square.png"));
+            Assert.False(g.HasNoTransparentOverlap(new Rectangle(0, 0, 32, 32), Square, new Rectangle(16, 16, 32, 32), Square));
         }
     }
 
