@@ -157,10 +157,11 @@ namespace SuperTransformation
                 else
                 {
                     mouseTrack.Add(CurrentMousePos);
+                    Motionless = false;
                 }
             }
-            // After a new point is added it equals the last entry, so this branch runs every
-            // frame, not only while the cursor is still.
+            // A new point equals the last entry too, so a move starts the stillness timer again
+            // here and only the frames held still count it down.
             if (mouseTrack.Count > 0 &&
                 CurrentMousePos.X == mouseTrack.Last().X &&
                 CurrentMousePos.Y == mouseTrack.Last().Y)

@@ -81,6 +81,7 @@ namespace SuperTransformation.Tests
             Assert.Equal(0, g.BadDrawsSoFar);
             Assert.Equal(MouseGesture.Gesture.Type.Click, Gesture(g, 100, (100, 100)));
             Assert.Equal(MouseGesture.Gesture.Type.HorizontalLine, Gesture(g, 0, (100, 100), (150, 100), (200, 100)));
+            Assert.Equal(MouseGesture.Gesture.Type.HorizontalLine, Gesture(new MouseGesture(), 0, Enumerable.Range(100, 150).Select(x => (x, 100)).ToArray()));
         }
     }
 
