@@ -105,15 +105,15 @@ namespace SuperTransformation
         }
 
         /// <summary>
-        /// Feeds single characters into a parser that reads two, so T[1] will throw; a row must
-        /// also not be longer than the grid's column count.
+        /// Reads the row two characters a tile, as the constructor does; a row must not hold more
+        /// tiles than the grid has columns.
         /// </summary>
         public void CreateRowFromString(int row, string RowDescription)
         {
             int j = 0;
-            foreach (char B in RowDescription)
+            for (int k = 0; k + 1 < RowDescription.Length; k += 2)
             {
-                this.SetBlockCollisionTypeFromString(B.ToString(), this.Grid[row, j]);
+                this.SetBlockCollisionTypeFromString(RowDescription.Substring(k, 2), this.Grid[row, j]);
                 j++;
             }
         }

@@ -43,6 +43,10 @@ namespace SuperTransformation.Tests
             Assert.Equal(Block.DrawTypes.PlatSolo, g.Grid[1, 1].DrawType);
             Assert.Equal(Block.DrawTypes.Blank, g.Grid[1, 3].DrawType);
             Assert.Equal(new Rectangle(32, 32, 576, 416), g.MegaGridBounds);
+
+            g.CreateRowFromString(1, "B<@0");
+            Assert.Equal(new[] { false, false, true, false }, g.Grid[1, 0].SolidSides);
+            Assert.Equal(Block.CollisionTypes.Door, g.Grid[1, 1].CollisionType);
         }
 
         [Fact]
