@@ -340,7 +340,7 @@ namespace SuperTransformation
 
         protected override void Update(GameTime gameTime)
         {
-            float SecondsElapsed = gameTime.ElapsedGameTime.Milliseconds / 1000f;
+            float SecondsElapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
             MouseState MouseState = Mouse.GetState();
             bool Pressed = MouseState.LeftButton == ButtonState.Pressed;
 

@@ -65,9 +65,7 @@ namespace SuperTransformation
         {
             PreviousMouseDown = MouseDown;
             MouseDown = (MouseState.LeftButton == SilverArcade.SilverSprite.Input.ButtonState.Pressed);
-            // Only the milliseconds component is used, so a frame of one second or longer
-            // contributes its remainder only; 1250 ms counts as 0.25.
-            float FrameTime = gameTime.ElapsedGameTime.Milliseconds / 1000f;
+            float FrameTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
             if (!Blocked)
             {
                 if (MouseDown && !PreviousMouseDown)

@@ -164,9 +164,7 @@ namespace SuperTransformation
         public float DropTimer = 0;
         public void Update(GameTime gameTime,bool Jump)
         {
-            // Only the millisecond component is used (0-999), so any whole seconds in a long frame
-            // are dropped.
-            float SecondsElapsed = gameTime.ElapsedGameTime.Milliseconds / 1000f;
+            float SecondsElapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
             
             PreviousRectangle = CurrentRectangle;
 
@@ -340,7 +338,7 @@ namespace SuperTransformation
                     {
                         // The timer counts down in seconds and drops a tile once it goes below
                         // zero.
-                        DropTimer-= gameTime.ElapsedGameTime.Milliseconds / 1000f;
+                        DropTimer-= (float)gameTime.ElapsedGameTime.TotalSeconds;
                     }
                 }
 
