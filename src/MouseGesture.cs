@@ -80,7 +80,7 @@ namespace SuperTransformation
                     RecordGesture(MouseState.X, MouseState.Y,
                         MouseTrack, FrameTime);
                 }
-                else if (!MouseDown && PreviousMouseDown && Recording)
+                else if (!MouseDown && PreviousMouseDown && Recording && MouseTrack.Count > 0)
                 {
                     Recording = false;
                     // Order matters: a track of one or two points is a click before any shape test
@@ -122,9 +122,9 @@ namespace SuperTransformation
                         GestureQueue.CenterX += v.X;
                         GestureQueue.CenterY += v.Y;
                     }
-                    // The track always holds at least one point here because leaving the screen or
-                    // staying still clears Recording too, so this branch is skipped; the mean of
-                    // points (10,20) and (30,40) gives (20,30).
+                    // The track always holds at least one point here: leaving the screen or staying
+                    // still clears Recording, and a release with the track emptied while blocked is
+                    // skipped; the mean of points (10,20) and (30,40) gives (20,30).
                     GestureQueue.CenterX /= MouseTrack.Count;
                     GestureQueue.CenterY /= MouseTrack.Count;
                     MouseTrack.Clear();
