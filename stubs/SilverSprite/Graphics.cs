@@ -55,7 +55,8 @@ namespace SilverArcade.SilverSprite.Graphics
 
         /// <summary>
         /// Copies the pixels of rect (the whole texture when null), row by row, into data from
-        /// startIndex on, at most elementCount of them. There are no mipmaps: level 0 is the only one.
+        /// startIndex on, at most elementCount of them. There are no mipmaps: level 0 is the only
+        /// one.
         /// </summary>
         public void GetData(int level, Rectangle? rect, Color[] data, int startIndex, int elementCount)
         {
