@@ -547,12 +547,12 @@ namespace SuperTransformation
                 Rectangle Overlap = this.GetOverlapOfTwoRectangles(Rect, Door2.Rect); ;
                 // Entry needs the overlap to exceed 85% of the smaller area, e.g. a 20x40 player
                 // over a larger door needs more than 680 shared pixels.
-                double PlayerDoorThresHoldToEnter = 0.85;
+                double PlayerDoorThresholdToEnter = 0.85;
                 if (Door2.CollisionType == Block.CollisionTypes.Door && Door2 != this.StartDoor)
                 {
                     //if the player is going to enter the door
                     if (Overlap.Width * Overlap.Height >
-                        PlayerDoorThresHoldToEnter * Math.Min(Rect.Width * Rect.Height, Door2.Rect.Width * Door2.Rect.Height))
+                        PlayerDoorThresholdToEnter * Math.Min(Rect.Width * Rect.Height, Door2.Rect.Width * Door2.Rect.Height))
                     {
                         Door = Door2;
                         return true;

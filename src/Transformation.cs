@@ -112,9 +112,9 @@ namespace SuperTransformation
             // Squared distance from the circle centre to the nearest rectangle corner. For
             // example, with a 40x40 object and dx = dy = 30, the offsets are 10 and 10, giving
             // 200, which passes for any radius of at least about 14.2.
-            float stuff = ((dx - ObjectWidth / 2) * (dx - ObjectWidth / 2) + (dy - ObjectHeight / 2) * (dy - ObjectHeight / 2));
+            float cornerDistanceSquared = ((dx - ObjectWidth / 2) * (dx - ObjectWidth / 2) + (dy - ObjectHeight / 2) * (dy - ObjectHeight / 2));
 
-            return stuff <= radius_of_influence * radius_of_influence;
+            return cornerDistanceSquared <= radius_of_influence * radius_of_influence;
         }
 
         public Texture2D GetTexture()
