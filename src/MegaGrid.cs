@@ -428,10 +428,10 @@ namespace SuperTransformation
             bool[] Coming = new bool[4];
             bool[] Solved = new bool[4];
             int UP = 0, DOWN = 1, LEFT = 2, RIGHT = 3;
-            Coming[1] = OldRect.Y < NewRect.Y;
-            Coming[0] = OldRect.Y > NewRect.Y;
-            Coming[2] = OldRect.X > NewRect.X;
-            Coming[3] = OldRect.X < NewRect.X;
+            Coming[DOWN] = OldRect.Y < NewRect.Y;
+            Coming[UP] = OldRect.Y > NewRect.Y;
+            Coming[LEFT] = OldRect.X > NewRect.X;
+            Coming[RIGHT] = OldRect.X < NewRect.X;
 
             List<Block>[] CollidingBlocks = new List<Block>[4];
             for (int index = 0; index < CollidingBlocks.Length; index++)
@@ -492,10 +492,10 @@ namespace SuperTransformation
             bool[] Coming = new bool[4];
             bool[] Solved = new bool[4];
             int UP = 0, DOWN = 1, LEFT = 2, RIGHT = 3;
-            Coming[1] = OldRect.Y < NewRect.Y;
-            Coming[0] = OldRect.Y > NewRect.Y;
-            Coming[2] = OldRect.X > NewRect.X;
-            Coming[3] = OldRect.X < NewRect.X;
+            Coming[DOWN] = OldRect.Y < NewRect.Y;
+            Coming[UP] = OldRect.Y > NewRect.Y;
+            Coming[LEFT] = OldRect.X > NewRect.X;
+            Coming[RIGHT] = OldRect.X < NewRect.X;
             if (Coming[(int)QuerySide])
             {
 
