@@ -426,7 +426,6 @@ namespace SuperTransformation
         public List<Block>[] GetBlocksInCollision(Rectangle OldRect, Rectangle NewRect, Texture2D Texture)
         {
             bool[] Coming = new bool[4];
-            bool[] Solved = new bool[4];
             int UP = 0, DOWN = 1, LEFT = 2, RIGHT = 3;
             Coming[DOWN] = OldRect.Y < NewRect.Y;
             Coming[UP] = OldRect.Y > NewRect.Y;
@@ -544,7 +543,7 @@ namespace SuperTransformation
             foreach (Block Door2 in this.ListOfDoors)
             {
 
-                Rectangle Overlap = this.GetOverlapOfTwoRectangles(Rect, Door2.Rect); ;
+                Rectangle Overlap = this.GetOverlapOfTwoRectangles(Rect, Door2.Rect);
                 // Entry needs the overlap to exceed 85% of the smaller area, e.g. a 20x40 player
                 // over a larger door needs more than 680 shared pixels.
                 double PlayerDoorThresholdToEnter = 0.85;
@@ -626,7 +625,6 @@ namespace SuperTransformation
         {
             if (!CollidesWithGrid(Target)) return Target;
             Rectangle Answer = new Rectangle();
-            Rectangle Last = Target;
             float Size = 0.0f;
             float Step = 0.1f;
             while (Size < 1.0f)
@@ -643,7 +641,6 @@ namespace SuperTransformation
 
                 //Check next size
                 Size += Step;
-                Last = Answer;
 
             }
             return Source;

@@ -182,7 +182,6 @@ namespace SuperTransformation
                         JUMP_SOUND.Play();
                 }
 
-                Direction PhysicsDirection = GetGravityDirection(TransformationMatrix);
                 // Gravity is applied every frame, even on the ground. The floor collision cancels
                 // it.
                 Vy += Gravity;
@@ -239,8 +238,6 @@ namespace SuperTransformation
                         int tempWidth = Width;
                         int tempHeight = Height;
                         Matrix2D tempMatrix = TransformationMatrix.Copy();
-                        Rectangle tempRectangle = CurrentRectangle;
-                        Rectangle tempRectangle2 = new Rectangle(0,0,0,0);
                         bool TransformationPerformed = false;
                         switch (AnimationTransformation.TransformationType)
                         {
