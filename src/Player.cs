@@ -335,7 +335,7 @@ namespace SuperTransformation
                     {
                         // The timer counts down in seconds and drops a tile once it goes below
                         // zero.
-                        DropTimer-= (float)gameTime.ElapsedGameTime.TotalSeconds;
+                        DropTimer-= SecondsElapsed;
                     }
                 }
 
@@ -398,8 +398,7 @@ namespace SuperTransformation
                             Game2D.AddToStack(Game2D.ClockwiseTransformationsStack, AnimationTransformation, Game2D.CLOCKWISE_STACK_X);
                         if (Game2D.CounterClockwiseTransformationsInPlay.Remove(AnimationTransformation))
                             Game2D.AddToStack(Game2D.CounterClockwiseTransformationsStack, AnimationTransformation, Game2D.COUNTER_CLOCKWISE_STACK_X);
-                        if (Game2D.WormTransformationsInPlay.Remove(AnimationTransformation))
-                        {}
+                        Game2D.WormTransformationsInPlay.Remove(AnimationTransformation);
                         AnimationTransformation = null;
                       
                         // The state is set directly, without SwitchState, so WalkOffset and Vx are
