@@ -24,7 +24,7 @@ namespace SuperTransformation
         public const int MIN_ROTATION_GESTURE_ANGLE = 180; //Measured in degrees!!!!
         public int BrushWidth = 10, BrushHeight = 10;
         private const float LINE_LONG_BY_SHORT_RATIO = 5f;
-        private const float SQUARISH_RATION = 2f;
+        private const float SQUARISH_RATIO = 2f;
         public bool MouseOnScreen = true;
         /// <summary>
         /// Center is the mean of the recorded points, filled in after classification.
@@ -253,7 +253,7 @@ namespace SuperTransformation
             return true;
         }
         /// <summary>
-        /// Rejects a bounding box whose longer side is more than SQUARISH_RATION times the shorter,
+        /// Rejects a bounding box whose longer side is more than SQUARISH_RATIO times the shorter,
         /// using truncating integer division, so 29 by 10 gives 2 and still fits.
         /// </summary>
         public bool FitsInSquarishRectangle(List<Vector2> mouseTrack)
@@ -277,8 +277,8 @@ namespace SuperTransformation
                 MinY = Math.Min(MinY, YTrack[i]);
                 MaxY = Math.Max(MaxY, YTrack[i]);
             }
-            if (MaxX - MinX != 0 && ((MaxY - MinY) / (MaxX - MinX)) > SQUARISH_RATION ||
-                MaxY - MinY != 0 && ((MaxX - MinX) / (MaxY - MinY)) > SQUARISH_RATION)
+            if (MaxX - MinX != 0 && ((MaxY - MinY) / (MaxX - MinX)) > SQUARISH_RATIO ||
+                MaxY - MinY != 0 && ((MaxX - MinX) / (MaxY - MinY)) > SQUARISH_RATIO)
                 return false;
             return true;
         }
@@ -311,8 +311,8 @@ namespace SuperTransformation
             // The angle reported is 360 degrees minus the start-to-end angle, so a gap of 90
             // degrees gives 270, which meets MIN_ROTATION_GESTURE_ANGLE; only tracks closing to
             // within 180 degrees pass.
-            double Look = 2 * Math.PI - Math.Acos(DotProduct);
-            double StartEndRotationAngle = Look * 180.0 / Math.PI;
+            double StartEndRotationRadians = 2 * Math.PI - Math.Acos(DotProduct);
+            double StartEndRotationAngle = StartEndRotationRadians * 180.0 / Math.PI;
             if (StartEndRotationAngle >= MIN_ROTATION_GESTURE_ANGLE)
             {
                 // Every consecutive pair must turn the same way around the centroid; a single step
@@ -360,8 +360,8 @@ namespace SuperTransformation
             {
                 return false;
             }
-            double Look = 2 * Math.PI - Math.Acos(DotProduct);
-            double StartEndRotationAngle = Look * 180.0 / Math.PI;
+            double StartEndRotationRadians = 2 * Math.PI - Math.Acos(DotProduct);
+            double StartEndRotationAngle = StartEndRotationRadians * 180.0 / Math.PI;
             if (StartEndRotationAngle >= MIN_ROTATION_GESTURE_ANGLE)
             {
                 for (int i = 1; i < mouseTrack.Count; i++)
